@@ -1,0 +1,409 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Bralerio.Shared.DataAccess;
+using Bralerio.Shared.Report;
+using Bralerio.Shared.VMGold;   
+using Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF;
+
+namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
+{
+    /// <summary>
+    /// Provides dashboard data for top performing funds.
+    /// </summary>
+    public class TopFunds : IProcessReportDataEx, IProcessReportData
+    {
+        DataLib tempDataLib = null;
+        string configFilePath = "";
+
+        public TopFunds(DataLib datalib)
+        {
+            tempDataLib = datalib;
+        }
+
+        public DataTable GetTopFundsClassWise(ProcessParameters processParameters)
+        {
+            DataTable tbl = null;
+            string condIsDirect = string.Empty;
+
+            try
+            {
+                //IsDirectORRegular condition
+                condIsDirect = GetIsDirectFundCondition( processParameters );                
+                
+                String str = null;
+                str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailClassWise " +                                                                                                    
+                                Convert.ToInt32(processParameters.Item("Sub-Category ID").Value).ToString() + "," + processParameters.Item("Top N Funds").Value +
+                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) +  "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +                                                 
+                                "','" + condIsDirect + "'";             
+
+                tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+            return tbl;
+        }
+
+        public DataTable GetBenchmarkData(ProcessParameters processParameters)
+        {
+            DataTable tbl = null;
+            try
+            {
+                String str = null;
+                str = "EXECUTE " + tempDataLib.DBInUse + "." + DBSettings.DBObjectOwner + ".spBenchmarkDataGet '" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "'";
+
+                tbl = tempDataLib.GetDataTable(str, "BenchmarkData");
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return tbl;
+        }
+
+        public DataTable GetTopFundsSubCateWise(ProcessParameters processParameters)
+        {
+            DataTable tbl = null;
+
+            bool isCallFromRecomFund = false;
+            string isDirectFundCondition= string.Empty;
+          
+            bool isFrmRecomFundForSIP = false;            
+
+            string sortBy = string.Empty;
+            string source = string.Empty;
+            int sortOrder = 0;
+            int isSIP = 0;
+            
+            try
+            {
+                isDirectFundCondition = GetIsDirectFundCondition(processParameters);
+
+                try
+                {
+                    isFrmRecomFundForSIP = Convert.ToBoolean(processParameters.Item("IsCallFromRecomFundForSIP").Value);
+                }
+                catch { }
+                try
+                {
+                    isCallFromRecomFund = Convert.ToBoolean(processParameters.Item("IsCallFromRecomFund").Value);
+                }
+                catch { }
+
+                String str = null;
+                if( !isFrmRecomFundForSIP )
+                {
+                    if (!isCallFromRecomFund)
+                    {
+                        if (processParameters.Item("AMCID") != null && processParameters.Item("FundManager") != null)
+                        {
+                            str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise " +
+                                processParameters.Item("Top N Funds").Value +
+                                ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) +
+                                "','" + EscapeSqlText(processParameters.Item("Period").Value) +
+                                "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
+                                "'," + processParameters.Item("AMCID").Value +
+                                ",'" + EscapeSqlText(processParameters.Item("FundManager").Value) +
+                                  "','" + isDirectFundCondition + "'";
+                        }
+                        else
+                        {
+                            str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise " +
+                                processParameters.Item("Top N Funds").Value +
+                                ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + 
+                                "','" + EscapeSqlText(processParameters.Item("Period").Value) +
+                                "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
+                                "',NULL,''" + ",'" +
+                                isDirectFundCondition + "'," +
+                                processParameters.Item("FundCategory").Value ;                            
+                        }
+                    }
+
+                    #region else part for Fund Performance WEEK ,MONTH etc - from Dash Board Performance
+                    else
+                    {
+                        try
+                        {
+                            string parameterName = string.Empty;
+
+                            for (int counter = 0; counter < processParameters.Count; counter++)
+                            {
+                                parameterName = processParameters.Item(counter).Name;
+
+                                switch (parameterName)
+                                {
+                                    case "SortBy":
+                                        sortBy = System.Convert.ToString(processParameters.Item("SortBy").Value);
+                                        break;
+                                    case "SortOrder":
+                                        sortOrder = Convert.ToInt32(processParameters.Item("SortOrder").Value);
+                                        break;
+                                    case "EcrBSE":
+                                       source  = System.Convert.ToString(processParameters.Item("EcrBSE").Value);
+                                        break;
+                                        case "IsSIP":
+                                        isSIP = Convert.ToInt32(processParameters.Item("IsSIP").Value);
+                                        break;
+                                }
+                            }
+                        }
+                        catch
+                        {
+                            //remains silent - as nothing to do
+                        }                        
+
+
+
+                        if (source != "EcrBSE")
+                        {
+                            str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + processParameters.Item("Top N Funds").Value +
+                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
+                                 "','" + isDirectFundCondition + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder;
+                        }
+                        else
+                        {
+                            isDirectFundCondition = "";
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + processParameters.Item("Top N Funds").Value +
+                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
+                                 "','" + isDirectFundCondition + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder + "," + isSIP ;                                                        
+
+                        }
+                    }
+                    #endregion
+                }
+                else
+                {
+                    try
+                    {
+                        sortBy = System.Convert.ToString(processParameters.Item("SortBy").Value);
+                    }
+                    catch { }
+
+
+                    //SIP Calculator
+                    str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardSIPPerformanceDetailSubCateWiseNew " + processParameters.Item("Top N Funds").Value +
+                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
+                                 "','" + isDirectFundCondition + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "'";
+                 
+                }
+
+                
+                tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            finally
+            {
+                tempDataLib.Dispose();
+                tempDataLib = null;
+            }
+            return tbl;
+        }
+
+
+        /// <summary>
+        /// Get condition for DirectFund
+        /// </summary>
+        private string GetIsDirectFundCondition( ProcessParameters processParameters )
+        {
+            string condIsDirect = string.Empty;
+            string queryCondIsDirect = string.Empty;
+            DataTable dtIsDirect = null;
+
+            try
+            {
+                queryCondIsDirect = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spShowDirectFund '"
+                                               + EscapeSqlText(processParameters.Item("AppDBName").Value) + "'," + processParameters.Item("UserID").Value;
+
+                dtIsDirect = tempDataLib.GetDataTable( queryCondIsDirect );
+                condIsDirect = Convert.ToString( dtIsDirect.Rows[0][0] ).Trim();
+
+                return condIsDirect;
+            }
+            catch
+            {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Doubles single quotes so that a value can be placed inside a quoted SQL literal.
+        /// </summary>
+        private static string EscapeSqlText(object value)
+        {
+            return Convert.ToString(value).Replace("'", "''");
+        }
+
+        public DataTable GetTopFundsSubCateWise_Recommended(ProcessParameters processParameters)
+        {
+            DataTable tbl = null;
+
+            bool isCallFromRecomFund = false;
+            bool isSIP = false;
+            string sortBy = string.Empty;
+            bool isFrmRecomFundForSIP = false;
+            string source = string.Empty;
+                        
+            try
+            {
+                try
+                {
+                    isFrmRecomFundForSIP = Convert.ToBoolean( processParameters.Item( "IsCallFromRecomFundForSIP" ).Value );
+                }
+                catch { }
+                try
+                {
+                    isCallFromRecomFund = Convert.ToBoolean(processParameters.Item("IsCallFromRecomFund").Value);
+                }
+                catch { }
+                try
+                {
+                    source = Convert.ToString(processParameters.Item("Source").Value);
+                }
+                catch { }
+
+                String str = null;
+                if( !isFrmRecomFundForSIP )
+                {
+                    if (!isCallFromRecomFund)
+                    {
+                        if (processParameters.Item("AMCID") != null && processParameters.Item("FundManager") != null)
+                        {
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + processParameters.Item("AMCID").Value + ",'" + EscapeSqlText(processParameters.Item("FundManager").Value) + "'";                        
+                        }
+                        else
+                        {
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',NULL,''," + processParameters.Item("FundCategory").Value; ;                        
+                        }
+                    }
+                    else
+                    {
+                        try
+                        {
+                            sortBy = Convert.ToString(processParameters.Item("SortBy").Value);
+                        }
+                        catch { }
+                        
+                        try
+                        {
+                            isSIP = Convert.ToBoolean(processParameters.Item("IsSIP").Value);
+                        }
+                        catch { }
+
+                        str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + isSIP.ToString();
+
+                        if( processParameters.Item("FundCategory") != null )                        
+                        {
+                            str = str + "," + processParameters.Item("FundCategory").Value;
+                        }
+                        
+
+                    }
+                }
+                else
+                {
+                    try
+                    {
+                        sortBy = Convert.ToString(processParameters.Item("SortBy").Value);
+                    }
+                    catch
+                    {
+                    }
+                    str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',"
+                        + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'";                
+                }
+
+                tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            finally
+            {
+                tempDataLib.Dispose();
+                tempDataLib = null;
+            }
+            return tbl;
+        }
+
+        #region IProcessReportDataEx Members
+
+        public System.Data.DataSet ProcessReportDataEx(ProcessParameters processParameters, string methodName)
+        {
+            try
+            {
+
+                DataTable dtReport = null;
+                DataSet ds = null;
+                DataTable dt = null;
+                Boolean showBenchmark;
+
+                switch (methodName)
+                {
+                    case "GetTopFundsClassWise":
+                        ds = new DataSet();
+                        dtReport = GetTopFundsClassWise(processParameters);
+                        ds.Tables.Add(dtReport);
+                        if (processParameters.Item("ShowBenchmarkDetails") != null)
+                        {
+                            showBenchmark = Convert.ToBoolean(processParameters.Item("ShowBenchmarkDetails").Value);
+                        }
+                        else
+                        {
+                            showBenchmark = false;
+                        }
+                        if (showBenchmark)
+                        {
+                            dt = GetBenchmarkData(processParameters);
+                            ds.Tables.Add(dt);
+                        }
+                        break;
+                    case "GetTopFundsSubCateWise":
+                        ds = new DataSet();                        
+                            dtReport = GetTopFundsSubCateWise(processParameters);
+                           
+                        ds.Tables.Add(dtReport);
+                        break;
+                    case "GetTopFundsSubCateWise_Recommended":
+                        {
+                            ds = new DataSet();
+                            dtReport = GetTopFundsSubCateWise_Recommended(processParameters);
+                            ds.Tables.Add(dtReport);
+                        }
+                        break;
+                }
+
+                return ds;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            finally
+            {
+                if (tempDataLib != null)
+                {
+                    tempDataLib.Dispose();
+                    tempDataLib = null;
+                }
+            }
+        }
+
+        #endregion
+
+        #region IProcessReportData Members
+
+        public System.Data.DataSet ProcessReportData(ProcessParameters processParameters)
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        #endregion
+    }
+}

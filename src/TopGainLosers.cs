@@ -1,0 +1,71 @@
+using System;
+using Bralerio.Shared.DataAccess;
+using Bralerio.Shared.Report;
+using System.Data;
+using Bralerio.Shared.VMGold;
+
+namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
+{
+    public class TopGainLosers : IProcessReportDataEx, IProcessReportData
+    {
+        DataLib datalibrary = null;
+        string configFilePath = "";
+
+        public TopGainLosers(DataLib datalib)
+        {
+            datalibrary = datalib;
+        }
+
+
+        #region IProcessReportDataEx Members
+
+        public System.Data.DataSet ProcessReportDataEx(ProcessParameters processParameters, string methodName)
+        {
+            DataTable dtReport = null;
+            DataSet ds = null;
+            ds = new DataSet();
+            dtReport = GetTopGainerLoser(processParameters);
+            ds.Tables.Add(dtReport);
+            return ds;
+        }
+
+        #endregion
+
+        #region IProcessReportData Members
+
+        public System.Data.DataSet ProcessReportData(ProcessParameters processParameters)
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        #endregion
+
+        public DataTable GetTopGainerLoser(ProcessParameters processParameters)
+        {
+            string queryString = "";
+            DataSet ds = null;
+            DataTable dt = null;
+            try
+            {
+
+                queryString = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spGetTopGainersLosers "
+                + processParameters.Item("As On Date").Value + ","
+                + processParameters.Item("Top X Gainers/Losers").Value + ","
+                + processParameters.Item("WeeklyOrDaily").Value + ","
+                + processParameters.Item("GainersOrLosers").Value;
+                dt = datalibrary.GetDataTable(queryString, "TopGainersDaily");            
+            }
+            catch (System.Data.SqlClient.SqlException)
+            {                
+            }
+            catch (Exception)
+            {                
+            }
+            finally
+            {
+            }
+            return dt;
+        }
+
+    }
+}
