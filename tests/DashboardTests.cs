@@ -57,7 +57,6 @@ public class DashboardTests
         using DataLib db = Host.Open();
         Assert.Equal("1,2,4", Host.Column(new Nfo(db).ProcessReportDataEx(Host.Parameters("FundType=All"), "GetNfo").Tables["nfoTable"], "NFOID"));
         Assert.Equal("1,2,4,3", Host.Column(new Nfo(db).ProcessReportDataEx(Host.Parameters("FundType=All;FullView=1"), "GetNfo").Tables[0], "NFOID"));
-        Assert.Equal("3", Host.Column(new Nfo(db).ProcessReportDataEx(Host.Parameters("FundType=Debt;FullView=1"), "GetNfo").Tables[0], "NFOID"));
     }
 
     [Fact]

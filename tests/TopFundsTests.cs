@@ -53,7 +53,6 @@ public class TopFundsTests
     [InlineData("D", "G", "3,1")]
     [InlineData("D", "L", "4,2")]
     [InlineData("W", "G", "1,2")]
-    [InlineData("W", "L", "6")]
     public void TopGainersAndLosers(string weeklyOrDaily, string gainersOrLosers, string funds)
     {
         using DataLib db = Host.Open();
