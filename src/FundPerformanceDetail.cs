@@ -222,7 +222,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                 }
                 else
                 {
-                    if (Convert.ToInt32(param3.Value) == 1)
+                    if (Convert.ToInt32(param3.Value) == 1 && pp != null)
                         dbName = QuoteName(Convert.ToString(pp.Value));
                 }
 

@@ -33,7 +33,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                 
                 String str = null;
                 str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailClassWise " +                                                                                                    
-                                Convert.ToInt32(processParameters.Item("Sub-Category ID").Value).ToString() + "," + processParameters.Item("Top N Funds").Value +
+                                Convert.ToInt32(processParameters.Item("Sub-Category ID").Value).ToString() + "," + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
                                  ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) +  "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +                                                 
                                 "','" + condIsDirect + "'";             
 
@@ -101,24 +101,24 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         if (processParameters.Item("AMCID") != null && processParameters.Item("FundManager") != null)
                         {
                             str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise " +
-                                processParameters.Item("Top N Funds").Value +
+                                SqlValue.Number(processParameters.Item("Top N Funds").Value) +
                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) +
                                 "','" + EscapeSqlText(processParameters.Item("Period").Value) +
                                 "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
-                                "'," + processParameters.Item("AMCID").Value +
+                                "'," + SqlValue.Number(processParameters.Item("AMCID").Value) +
                                 ",'" + EscapeSqlText(processParameters.Item("FundManager").Value) +
                                   "','" + isDirectFundCondition + "'";
                         }
                         else
                         {
                             str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise " +
-                                processParameters.Item("Top N Funds").Value +
+                                SqlValue.Number(processParameters.Item("Top N Funds").Value) +
                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + 
                                 "','" + EscapeSqlText(processParameters.Item("Period").Value) +
                                 "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
                                 "',NULL,''" + ",'" +
                                 isDirectFundCondition + "'," +
-                                processParameters.Item("FundCategory").Value ;                            
+                                SqlValue.Number(processParameters.Item("FundCategory").Value) ;                            
                         }
                     }
 
@@ -159,16 +159,16 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
                         if (source != "EcrBSE")
                         {
-                            str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + processParameters.Item("Top N Funds").Value +
+                            str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
                                  ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
-                                 "','" + isDirectFundCondition + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder;
+                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder;
                         }
                         else
                         {
                             isDirectFundCondition = "";
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + processParameters.Item("Top N Funds").Value +
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
                                  ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
-                                 "','" + isDirectFundCondition + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder + "," + isSIP ;                                                        
+                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder + "," + isSIP ;                                                        
 
                         }
                     }
@@ -184,9 +184,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
 
                     //SIP Calculator
-                    str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardSIPPerformanceDetailSubCateWiseNew " + processParameters.Item("Top N Funds").Value +
+                    str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardSIPPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
                                  ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
-                                 "','" + isDirectFundCondition + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "'";
+                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "'";
                  
                 }
 
@@ -218,7 +218,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             try
             {
                 queryCondIsDirect = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spShowDirectFund '"
-                                               + EscapeSqlText(processParameters.Item("AppDBName").Value) + "'," + processParameters.Item("UserID").Value;
+                                               + EscapeSqlText(processParameters.Item("AppDBName").Value) + "'," + SqlValue.Number(processParameters.Item("UserID").Value);
 
                 dtIsDirect = tempDataLib.GetDataTable( queryCondIsDirect );
                 condIsDirect = Convert.ToString( dtIsDirect.Rows[0][0] ).Trim();
@@ -274,11 +274,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     {
                         if (processParameters.Item("AMCID") != null && processParameters.Item("FundManager") != null)
                         {
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + processParameters.Item("AMCID").Value + ",'" + EscapeSqlText(processParameters.Item("FundManager").Value) + "'";                        
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("AMCID").Value) + ",'" + EscapeSqlText(processParameters.Item("FundManager").Value) + "'";                        
                         }
                         else
                         {
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',NULL,''," + processParameters.Item("FundCategory").Value; ;                        
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',NULL,''," + SqlValue.Number(processParameters.Item("FundCategory").Value); ;                        
                         }
                     }
                     else
@@ -295,11 +295,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         }
                         catch { }
 
-                        str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + isSIP.ToString();
+                        str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + isSIP.ToString();
 
                         if( processParameters.Item("FundCategory") != null )                        
                         {
-                            str = str + "," + processParameters.Item("FundCategory").Value;
+                            str = str + "," + SqlValue.Number(processParameters.Item("FundCategory").Value);
                         }
                         
 
@@ -314,8 +314,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     catch
                     {
                     }
-                    str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + processParameters.Item("Top N Funds").Value + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',"
-                        + processParameters.Item("FundSubCategory").Value + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'";                
+                    str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',"
+                        + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'";                
                 }
 
                 tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");

@@ -49,17 +49,19 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             {
 
                 queryString = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spGetTopGainersLosers "
-                + processParameters.Item("As On Date").Value + ","
-                + processParameters.Item("Top X Gainers/Losers").Value + ","
-                + processParameters.Item("WeeklyOrDaily").Value + ","
-                + processParameters.Item("GainersOrLosers").Value;
+                + "'" + SqlValue.Text(processParameters.Item("As On Date").Value) + "',"
+                + SqlValue.Number(processParameters.Item("Top X Gainers/Losers").Value) + ","
+                + SqlValue.Number(processParameters.Item("WeeklyOrDaily").Value) + ","
+                + SqlValue.Number(processParameters.Item("GainersOrLosers").Value);
                 dt = datalibrary.GetDataTable(queryString, "TopGainersDaily");            
             }
             catch (System.Data.SqlClient.SqlException)
             {                
+                throw;
             }
             catch (Exception)
             {                
+                throw;
             }
             finally
             {

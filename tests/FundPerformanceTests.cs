@@ -30,6 +30,7 @@ public class FundPerformanceTests
 
     [Theory]
     [InlineData("AppDBName=AppDB;IsMobi=1", "Overall", "3")]
+    [InlineData("IsMobi=1", "Overall", "3")]
     [InlineData("AMCID=2;ShowDirectFunds=0", "Table", "4")]
     [InlineData("AppDBName=AppDB;IsFMDB=1;GroupID=1", "Large Cap11", "1")]
     public void FundPerformanceDetailBranches(string parameters, string table, string funds)

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Data.Common;
 using Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF;
 using Bralerio.Shared.DataAccess;
 
@@ -57,7 +58,15 @@ public class TopFundsTests
     {
         using DataLib db = Host.Open();
         DataSet ds = new TopGainLosers(db).ProcessReportDataEx(Host.Parameters(
-            "As On Date='2026-12-11';Top X Gainers/Losers=2;WeeklyOrDaily=" + weeklyOrDaily + ";GainersOrLosers=" + gainersOrLosers), "");
+            "As On Date=2026-12-11;Top X Gainers/Losers=2;WeeklyOrDaily=" + weeklyOrDaily + ";GainersOrLosers=" + gainersOrLosers), "");
         Assert.Equal(funds, Host.Column(ds.Tables["TopGainersDaily"]));
+    }
+
+    [Fact]
+    public void TopGainersAndLosersPassOnTheDatabasesError()
+    {
+        using DataLib db = Host.Open();
+        Assert.ThrowsAny<DbException>(() => new TopGainLosers(db).ProcessReportDataEx(Host.Parameters(
+            "As On Date=2026-02-30;Top X Gainers/Losers=2;WeeklyOrDaily=D;GainersOrLosers=G"), ""));
     }
 }
