@@ -34,7 +34,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                 String str = null;
                 str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailClassWise " +                                                                                                    
                                 Convert.ToInt32(processParameters.Item("Sub-Category ID").Value).ToString() + "," + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
-                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) +  "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +                                                 
+                                 ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) +  "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +                                                 
                                 "','" + condIsDirect + "'";             
 
                 tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
@@ -53,7 +53,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             try
             {
                 String str = null;
-                str = "EXECUTE " + tempDataLib.DBInUse + "." + DBSettings.DBObjectOwner + ".spBenchmarkDataGet '" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "'";
+                str = "EXECUTE " + tempDataLib.DBInUse + "." + DBSettings.DBObjectOwner + ".spBenchmarkDataGet '" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "'";
 
                 tbl = tempDataLib.GetDataTable(str, "BenchmarkData");
             }
@@ -102,20 +102,20 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         {
                             str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise " +
                                 SqlValue.Number(processParameters.Item("Top N Funds").Value) +
-                                ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) +
-                                "','" + EscapeSqlText(processParameters.Item("Period").Value) +
-                                "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
+                                ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) +
+                                "','" + SqlValue.Text(processParameters.Item("Period").Value) +
+                                "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +
                                 "'," + SqlValue.Number(processParameters.Item("AMCID").Value) +
-                                ",'" + EscapeSqlText(processParameters.Item("FundManager").Value) +
+                                ",'" + SqlValue.Text(processParameters.Item("FundManager").Value) +
                                   "','" + isDirectFundCondition + "'";
                         }
                         else
                         {
                             str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise " +
                                 SqlValue.Number(processParameters.Item("Top N Funds").Value) +
-                                ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + 
-                                "','" + EscapeSqlText(processParameters.Item("Period").Value) +
-                                "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
+                                ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + 
+                                "','" + SqlValue.Text(processParameters.Item("Period").Value) +
+                                "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +
                                 "',NULL,''" + ",'" +
                                 isDirectFundCondition + "'," +
                                 SqlValue.Number(processParameters.Item("FundCategory").Value) ;                            
@@ -160,15 +160,15 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         if (source != "EcrBSE")
                         {
                             str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
-                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
-                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder;
+                                 ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +
+                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'," + sortOrder;
                         }
                         else
                         {
                             isDirectFundCondition = "";
                             str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
-                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
-                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + sortOrder + "," + isSIP ;                                                        
+                                 ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +
+                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'," + sortOrder + "," + isSIP ;                                                        
 
                         }
                     }
@@ -185,8 +185,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
                     //SIP Calculator
                     str = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spDashBoardSIPPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
-                                 ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) +
-                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "'";
+                                 ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +
+                                 "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "'";
                  
                 }
 
@@ -218,7 +218,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             try
             {
                 queryCondIsDirect = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spShowDirectFund '"
-                                               + EscapeSqlText(processParameters.Item("AppDBName").Value) + "'," + SqlValue.Number(processParameters.Item("UserID").Value);
+                                               + SqlValue.Text(processParameters.Item("AppDBName").Value) + "'," + SqlValue.Number(processParameters.Item("UserID").Value);
 
                 dtIsDirect = tempDataLib.GetDataTable( queryCondIsDirect );
                 condIsDirect = Convert.ToString( dtIsDirect.Rows[0][0] ).Trim();
@@ -229,14 +229,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             {
                 throw;
             }
-        }
-
-        /// <summary>
-        /// Doubles single quotes so that a value can be placed inside a quoted SQL literal.
-        /// </summary>
-        private static string EscapeSqlText(object value)
-        {
-            return Convert.ToString(value).Replace("'", "''");
         }
 
         public DataTable GetTopFundsSubCateWise_Recommended(ProcessParameters processParameters)
@@ -274,11 +266,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     {
                         if (processParameters.Item("AMCID") != null && processParameters.Item("FundManager") != null)
                         {
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("AMCID").Value) + ",'" + EscapeSqlText(processParameters.Item("FundManager").Value) + "'";                        
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("AMCID").Value) + ",'" + SqlValue.Text(processParameters.Item("FundManager").Value) + "'";                        
                         }
                         else
                         {
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',NULL,''," + SqlValue.Number(processParameters.Item("FundCategory").Value); ;                        
+                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "',NULL,''," + SqlValue.Number(processParameters.Item("FundCategory").Value); ;                        
                         }
                     }
                     else
@@ -295,7 +287,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         }
                         catch { }
 
-                        str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'," + isSIP.ToString();
+                        str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'," + isSIP.ToString();
 
                         if( processParameters.Item("FundCategory") != null )                        
                         {
@@ -314,8 +306,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     catch
                     {
                     }
-                    str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + EscapeSqlText(processParameters.Item("Return Type").Value) + "','" + EscapeSqlText(processParameters.Item("Period").Value) + "','" + EscapeSqlText(processParameters.Item("Fund Option").Value) + "',"
-                        + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + EscapeSqlText(sortBy) + "','" + EscapeSqlText(source) + "'";                
+                    str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "',"
+                        + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'";                
                 }
 
                 tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
