@@ -13,12 +13,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
     /// </summary>
     public class TopFunds : IProcessReportDataEx, IProcessReportData
     {
-        DataLib tempDataLib = null;
+        DataLib dataLibrary = null;
         string configFilePath = "";
 
         public TopFunds(DataLib datalib)
         {
-            tempDataLib = datalib;
+            dataLibrary = datalib;
         }
 
         public DataTable GetTopFundsClassWise(ProcessParameters processParameters)
@@ -37,7 +37,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                  ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) +  "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +                                                 
                                 "','" + condIsDirect + "'";             
 
-                tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
+                tbl = dataLibrary.GetDataTable(str, "TopFundsClassWise");
             }
             catch (Exception ex)
             {
@@ -53,9 +53,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             try
             {
                 String str = null;
-                str = "EXECUTE " + tempDataLib.DBInUse + "." + DBSettings.DBObjectOwner + ".spBenchmarkDataGet '" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "'";
+                str = "EXECUTE " + dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spBenchmarkDataGet '" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "'";
 
-                tbl = tempDataLib.GetDataTable(str, "BenchmarkData");
+                tbl = dataLibrary.GetDataTable(str, "BenchmarkData");
             }
             catch (Exception ex)
             {
@@ -166,7 +166,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         else
                         {
                             isDirectFundCondition = "";
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
+                            str = "EXECUTE " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWiseNew " + SqlValue.Number(processParameters.Item("Top N Funds").Value) +
                                  ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) +
                                  "','" + isDirectFundCondition + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'," + sortOrder + "," + isSIP ;                                                        
 
@@ -191,7 +191,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                 }
 
                 
-                tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
+                tbl = dataLibrary.GetDataTable(str, "TopFundsClassWise");
             }
             catch (Exception ex)
             {
@@ -199,8 +199,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             }
             finally
             {
-                tempDataLib.Dispose();
-                tempDataLib = null;
+                dataLibrary.Dispose();
+                dataLibrary = null;
             }
             return tbl;
         }
@@ -220,7 +220,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                 queryCondIsDirect = "EXECUTE " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".spShowDirectFund '"
                                                + SqlValue.Text(processParameters.Item("AppDBName").Value) + "'," + SqlValue.Number(processParameters.Item("UserID").Value);
 
-                dtIsDirect = tempDataLib.GetDataTable( queryCondIsDirect );
+                dtIsDirect = dataLibrary.GetDataTable( queryCondIsDirect );
                 condIsDirect = Convert.ToString( dtIsDirect.Rows[0][0] ).Trim();
 
                 return condIsDirect;
@@ -266,11 +266,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     {
                         if (processParameters.Item("AMCID") != null && processParameters.Item("FundManager") != null)
                         {
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("AMCID").Value) + ",'" + SqlValue.Text(processParameters.Item("FundManager").Value) + "'";                        
+                            str = "EXECUTE " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("AMCID").Value) + ",'" + SqlValue.Text(processParameters.Item("FundManager").Value) + "'";                        
                         }
                         else
                         {
-                            str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "',NULL,''," + SqlValue.Number(processParameters.Item("FundCategory").Value); ;                        
+                            str = "EXECUTE " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "',NULL,''," + SqlValue.Number(processParameters.Item("FundCategory").Value); ;                        
                         }
                     }
                     else
@@ -287,7 +287,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         }
                         catch { }
 
-                        str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'," + isSIP.ToString();
+                        str = "EXECUTE " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "'," + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'," + isSIP.ToString();
 
                         if( processParameters.Item("FundCategory") != null )                        
                         {
@@ -306,11 +306,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     catch
                     {
                     }
-                    str = "EXECUTE " + DBSettings.AppDBName(tempDataLib.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "',"
+                    str = "EXECUTE " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardFundPerformanceDetailSubCateWise_Recommended " + SqlValue.Number(processParameters.Item("Top N Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Return Type").Value) + "','" + SqlValue.Text(processParameters.Item("Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Option").Value) + "',"
                         + SqlValue.Number(processParameters.Item("FundSubCategory").Value) + ",'" + SqlValue.Text(sortBy) + "','" + SqlValue.Text(source) + "'";                
                 }
 
-                tbl = tempDataLib.GetDataTable(str, "TopFundsClassWise");
+                tbl = dataLibrary.GetDataTable(str, "TopFundsClassWise");
             }
             catch (Exception ex)
             {
@@ -318,8 +318,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             }
             finally
             {
-                tempDataLib.Dispose();
-                tempDataLib = null;
+                dataLibrary.Dispose();
+                dataLibrary = null;
             }
             return tbl;
         }
@@ -379,10 +379,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             }
             finally
             {
-                if (tempDataLib != null)
+                if (dataLibrary != null)
                 {
-                    tempDataLib.Dispose();
-                    tempDataLib = null;
+                    dataLibrary.Dispose();
+                    dataLibrary = null;
                 }
             }
         }

@@ -8,12 +8,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 {
     public class TopGainLosers : IProcessReportDataEx, IProcessReportData
     {
-        DataLib datalibrary = null;
+        DataLib dataLibrary = null;
         string configFilePath = "";
 
         public TopGainLosers(DataLib datalib)
         {
-            datalibrary = datalib;
+            dataLibrary = datalib;
         }
 
 
@@ -53,7 +53,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                 + SqlValue.Number(processParameters.Item("Top X Gainers/Losers").Value) + ","
                 + SqlValue.Number(processParameters.Item("WeeklyOrDaily").Value) + ","
                 + SqlValue.Number(processParameters.Item("GainersOrLosers").Value);
-                dt = datalibrary.GetDataTable(queryString, "TopGainersDaily");            
+                dt = dataLibrary.GetDataTable(queryString, "TopGainersDaily");            
             }
             catch (System.Data.SqlClient.SqlException)
             {                
