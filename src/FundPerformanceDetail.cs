@@ -30,28 +30,27 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
         public DataSet ProcessReportDataEx(ProcessParameters processParameters, string methodName)
         {
-            ProcessParameter pp = null;
+            ProcessParameter appDBNameParam = null;
             IDbConnection conn = null;
             DataSet dsDashboard = null;
             DataTable dt = null;
             int fundSubcatID = 0;
             string tableName = "";
             DashBordParameters dashBoad = null;
-            ProcessParameter pparam2 = null;
             ProcessParameter amcIdParam = null;
-            ProcessParameter param3 = null;
+            ProcessParameter isMobiParam = null;
             try
             {
-                pp = processParameters.Item("AppDBName");
+                appDBNameParam = processParameters.Item("AppDBName");
                 conn = dataLibrary.GetConnection();
 
-                if (pp == null)
+                if (appDBNameParam == null)
                 {
                     dbName = DBSettings.AppDBName(dataLibrary.DBInUse);
                 }
                 else
                 {
-                    dbName = Convert.ToString(pp.Value);
+                    dbName = Convert.ToString(appDBNameParam.Value);
                 }
 
                 try
@@ -74,19 +73,19 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         dsDashboard = new DataSet();
                         try
                         {
-                            param3 = processParameters.Item("IsMobi");
+                            isMobiParam = processParameters.Item("IsMobi");
                         }
                         catch
                         {
 
                         }
-                        if (param3 == null)
+                        if (isMobiParam == null)
                             fundSubcatID = -1;
                         else
                         {
-                            if (Convert.ToInt32(param3.Value) == 0)
+                            if (Convert.ToInt32(isMobiParam.Value) == 0)
                                 fundSubcatID = -1;
-                            else if (Convert.ToInt32(param3.Value) == 1)
+                            else if (Convert.ToInt32(isMobiParam.Value) == 1)
                                 fundSubcatID = Convert.ToInt32(processParameters.Item("Fund Performance Default Subcategory").Value);
                         }
 
@@ -98,7 +97,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                             dtThis.TableName = tableName;
                             dsDashboard.Tables.Add(dtThis);
 
-                            if ((param3 == null) || (Convert.ToInt32(param3.Value) == 0))
+                            if ((isMobiParam == null) || (Convert.ToInt32(isMobiParam.Value) == 0))
                             {
                                 dt = GetFundSubcategoryData(conn, dbName);
                                 foreach (DataRow dr in dt.Rows)
@@ -126,7 +125,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             }
             finally
             {
-                pp = null;
+                appDBNameParam = null;
                 dt = null;
                 tableName = "";
             }
@@ -187,55 +186,54 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
             DataTable dt = new DataTable();
             StringBuilder strSQL = new StringBuilder();
-            ProcessParameter pp = null;
-            ProcessParameter fundTypeIdParam = null;
-            ProcessParameter param3 = null;
-            ProcessParameter param4 = null;
-            ProcessParameter param5 = null;
-            string tableName = "";
+            ProcessParameter appDBNameParam = null;
+            ProcessParameter isMobiParam = null;
+            ProcessParameter groupIdParam = null;
+            ProcessParameter isEnterpriseParam = null;
+            string procedureName = "";
             try
             {
-                pp = processParameters.Item("AppDBName");
-                if (pp == null)
+                appDBNameParam = processParameters.Item("AppDBName");
+                if (appDBNameParam == null)
                 {
                     dbName = DBSettings.AppDBName(dataLibrary.DBInUse);
                 }
                 else
                 {
-                    dbName = QuoteName(Convert.ToString(pp.Value));
+                    dbName = QuoteName(Convert.ToString(appDBNameParam.Value));
                 }
 
                 if (processParameters.Item("IsFMDB") == null)
                     dbName = DBSettings.SysDBName;
 
-                param5 = processParameters.Item("IsEnterprise");
+                isEnterpriseParam = processParameters.Item("IsEnterprise");
 
-                if (param5 == null || Convert.ToInt32(param5.Value) == 1)
-                    tableName = ".Dbo.spDashBoardFundPerformanceDetail ";
+                if (isEnterpriseParam == null || Convert.ToInt32(isEnterpriseParam.Value) == 1)
+                    procedureName = ".Dbo.spDashBoardFundPerformanceDetail ";
                 else
-                    tableName = ".Dbo.spMelnoRelFundPerformanceDetail ";
+                    procedureName = ".Dbo.spMelnoRelFundPerformanceDetail ";
 
-                param3 = processParameters.Item("IsMobi");
-                if (param3 == null)
+                isMobiParam = processParameters.Item("IsMobi");
+                if (isMobiParam == null)
                 {
 
                 }
                 else
                 {
-                    if (Convert.ToInt32(param3.Value) == 1 && pp != null)
-                        dbName = QuoteName(Convert.ToString(pp.Value));
+                    if (Convert.ToInt32(isMobiParam.Value) == 1 && appDBNameParam != null)
+                        dbName = QuoteName(Convert.ToString(appDBNameParam.Value));
                 }
 
-                strSQL.Append("EXECUTE " + dbName + tableName + fundSubcategoryID.ToString() + "," + SqlValue.Number(processParameters.Item("Top X Performing Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Fund Performance Default FundReturn").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Perfomance Default Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Performance Default FundOption").Value) + "'");
-                param4 = processParameters.Item("GroupID");
+                strSQL.Append("EXECUTE " + dbName + procedureName + fundSubcategoryID.ToString() + "," + SqlValue.Number(processParameters.Item("Top X Performing Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Fund Performance Default FundReturn").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Perfomance Default Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Performance Default FundOption").Value) + "'");
+                groupIdParam = processParameters.Item("GroupID");
 
-                if (pp != null && param4 != null)
-                    strSQL.Append("," + SqlValue.Number(param4.Value));
-                else if (param3 == null)
+                if (appDBNameParam != null && groupIdParam != null)
+                    strSQL.Append("," + SqlValue.Number(groupIdParam.Value));
+                else if (isMobiParam == null)
                     strSQL.Append(",null");
                 else
                 {
-                    if (Convert.ToInt32(param3.Value) == 1)
+                    if (Convert.ToInt32(isMobiParam.Value) == 1)
                         strSQL.Append(",null,null,0,'1'");
                     else
                         strSQL.Append(",null");
@@ -258,8 +256,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             finally
             {
                 strSQL = null;
-                pp = null;
-                fundTypeIdParam = null;
+                appDBNameParam = null;
             }
             return dt;
         }
@@ -270,20 +267,20 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
             DataSet dsDashboard = new DataSet();
             StringBuilder strSQL = new StringBuilder();
-            ProcessParameter pp = null;
+            ProcessParameter appDBNameParam = null;
             ProcessParameter amcIdParam = null;
 
             try
             {
-                pp = processParameters.Item("AppDBName");
+                appDBNameParam = processParameters.Item("AppDBName");
 
-                if (pp == null)
+                if (appDBNameParam == null)
                 {
                     dbName = DBSettings.AppDBName(dataLibrary.DBInUse);
                 }
                 else
                 {
-                    dbName = Convert.ToString(pp.Value);
+                    dbName = Convert.ToString(appDBNameParam.Value);
                 }
                 strSQL.Append("EXECUTE " + DBSettings.SysDBName + ".Dbo.spDashBoardFundPerformanceDetail " + fundSubcategoryID.ToString() + "," + SqlValue.Number(processParameters.Item("Top X Performing Funds").Value) + ",'" + SqlValue.Text(processParameters.Item("Fund Performance Default FundReturn").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Perfomance Default Period").Value) + "','" + SqlValue.Text(processParameters.Item("Fund Performance Default FundOption").Value) + "'");
                 strSQL.Append(",0");
@@ -314,7 +311,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             finally
             {
                 strSQL = null;
-                pp = null;
+                appDBNameParam = null;
                 amcIdParam = null;
             }
             return dsDashboard;

@@ -69,7 +69,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             DataTable dt = new DataTable();
             string strSQL = "";
             IDbConnection conn = null;
-            ProcessParameter pp = null;
+            ProcessParameter appDBNameParam = null;
             string strAppdb = "";
             int fullView = 0;
             string fundType = string.Empty;
@@ -81,7 +81,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     fullView = Convert.ToInt16(processParameters.Item("FullView").Value);
                 }
 
-                pp = processParameters.Item("AppDBName");
+                appDBNameParam = processParameters.Item("AppDBName");
                 fundType = Convert.ToString(processParameters.Item("FundType").Value);
                 conn = dataLibrary.GetConnection();
 
@@ -105,7 +105,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             finally
             {
                 strSQL = "";
-                pp = null;
+                appDBNameParam = null;
                 strAppdb = "";
             }
             return dt;
