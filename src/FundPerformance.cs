@@ -27,7 +27,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
         public DataSet ProcessReportDataEx(ProcessParameters processParameters, string methodName)
         {
-            IDbConnection conn = null;
             DataSet dsDashboard = null;
             DashBordParameters dashBoad = null;
             DataTable dtFunPerformanceData = null;

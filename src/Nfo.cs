@@ -12,7 +12,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
         #region data members
 
         private DataLib dataLibrary = null;
-        private CommonLib commonLibSQLDAL;
         string configFilePath;
         #endregion
 
@@ -70,7 +69,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             string strSQL = "";
             IDbConnection conn = null;
             ProcessParameter appDBNameParam = null;
-            string strAppdb = "";
             int fullView = 0;
             string fundType = string.Empty;
             try
@@ -85,7 +83,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                 fundType = Convert.ToString(processParameters.Item("FundType").Value);
                 conn = dataLibrary.GetConnection();
 
-                strSQL = "EXECUTE  " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardNFOGet1 " + 0.ToString() + ", " + 1.ToString() + "," + fullView.ToString() + "," + SqlValue.Number(fundType);
+                strSQL = "EXECUTE  " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spDashBoardNFOGet1 0, 1," + fullView.ToString() + "," + SqlValue.Number(fundType);
 
 
                 dt = dataLibrary.GetDataTable(conn, strSQL, "nfoTable");
@@ -106,7 +104,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             {
                 strSQL = "";
                 appDBNameParam = null;
-                strAppdb = "";
             }
             return dt;
         }

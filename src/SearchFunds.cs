@@ -31,7 +31,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
           IDbConnection conn = null;
           CommonLib objCommonLibSQLDAL = null;
           ProcessParameters param = null;
-          DataTable dt = null;
           DataSet ds = null;
           DataView dvAMC = null;
 		DataView dvCate = null;	
@@ -41,7 +40,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
           string fundManag = "";
           string sqlQry = "";
           string tableName = "";
-          string processType = "";
           int iPageNumber =0;
           int iPageSize=0;
           try

@@ -14,7 +14,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
     public class TopFunds : IProcessReportDataEx, IProcessReportData
     {
         DataLib dataLibrary = null;
-        string configFilePath = "";
 
         public TopFunds(DataLib datalib)
         {

@@ -9,7 +9,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
     public class TopGainLosers : IProcessReportDataEx, IProcessReportData
     {
         DataLib dataLibrary = null;
-        string configFilePath = "";
 
         public TopGainLosers(DataLib datalib)
         {
@@ -43,7 +42,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
         public DataTable GetTopGainerLoser(ProcessParameters processParameters)
         {
             string queryString = "";
-            DataSet ds = null;
             DataTable dt = null;
             try
             {
@@ -62,9 +60,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             catch (Exception)
             {                
                 throw;
-            }
-            finally
-            {
             }
             return dt;
         }
