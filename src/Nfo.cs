@@ -68,7 +68,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             DataTable dt = new DataTable();
             string strSQL = "";
             IDbConnection conn = null;
-            ProcessParameter appDBNameParam = null;
             int fullView = 0;
             string fundType = string.Empty;
             try
@@ -79,7 +78,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     fullView = Convert.ToInt16(processParameters.Item("FullView").Value);
                 }
 
-                appDBNameParam = processParameters.Item("AppDBName");
                 fundType = Convert.ToString(processParameters.Item("FundType").Value);
                 conn = dataLibrary.GetConnection();
 
@@ -103,7 +101,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             finally
             {
                 strSQL = "";
-                appDBNameParam = null;
             }
             return dt;
         }
